@@ -1,0 +1,68 @@
+#!/usr/bin/env python3
+"""Stand-in for the web service that hands out tasks and takes their results (not the real one).
+
+HTTPS on localhost, port as the first argument (8443 by default). On first start it makes a
+self-signed certificate for localhost in koala-data/ beside this file; Mono trusts it after
+`cert-sync --user stubs/koala-data/server.crt`.
+
+POST /result/<taskId>  prints the posted body on one line and answers {"close":true}
+"""
+import http.server
+import json
+import os
+import ssl
+import subprocess
+import sys
+
+DATA = os.path.join(os.path.dirname(os.path.abspath(__file__)), "koala-data")
+SERVER_KEY = os.path.join(DATA, "server.key")
+SERVER_CRT = os.path.join(DATA, "server.crt")
+
+
+def openssl(*args):
+    subprocess.run(["openssl", *args], check=True, capture_output=True)
+
+
+def make_files():
+    os.makedirs(DATA, exist_ok=True)
+    if not os.path.exists(SERVER_CRT):
+        openssl("req", "-x509", "-newkey", "rsa:2048", "-nodes", "-days", "3650",
+                "-keyout", SERVER_KEY, "-out", SERVER_CRT, "-subj", "/CN=localhost",
+                "-addext", "subjectAltName=DNS:localhost")
+
+
+class Handler(http.server.BaseHTTPRequestHandler):
+    def answer(self, status, body):
+        data = json.dumps(body).encode()
+        self.send_response(status)
+        self.send_header("Content-Type", "application/json")
+        self.send_header("Content-Length", str(len(data)))
+        self.end_headers()
+        self.wfile.write(data)
+
+    def do_POST(self):
+        parts = self.path.strip("/").split("/")
+        body = self.rfile.read(int(self.headers.get("Content-Length", 0))).decode()
+        if len(parts) != 2 or parts[0] != "result":
+            self.answer(404, {"error": "not found"})
+            return
+        print(" ".join(body.splitlines()), flush=True)
+        self.answer(200, {"close": True})
+
+    def log_message(self, format, *args):
+        sys.stderr.write("%s\n" % (format % args))
+
+
+def main():
+    port = int(sys.argv[1]) if len(sys.argv) > 1 else 8443
+    make_files()
+    server = http.server.ThreadingHTTPServer(("localhost", port), Handler)
+    context = ssl.SSLContext(ssl.PROTOCOL_TLS_SERVER)
+    context.load_cert_chain(SERVER_CRT, SERVER_KEY)
+    server.socket = context.wrap_socket(server.socket, server_side=True)
+    print("listening on https://localhost:%d" % port, flush=True)
+    server.serve_forever()
+
+
+if __name__ == "__main__":
+    main()
