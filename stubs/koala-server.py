@@ -27,7 +27,9 @@ def make_files():
     os.makedirs(DATA, exist_ok=True)
     if not os.path.exists(SERVER_CRT):
         openssl("req", "-x509", "-newkey", "rsa:2048", "-nodes", "-days", "3650",
-                "-keyout", SERVER_KEY, "-out", SERVER_CRT, "-subj", "/CN=localhost",
+                "-keyout", SERVER_KEY, "-out", SERVER_CRT,
+                # a subject of its own: cert-sync mixes up certificates with the same subject
+                "-subj", "/O=koala-server %s/CN=localhost" % os.urandom(4).hex(),
                 "-addext", "subjectAltName=DNS:localhost")
 
 
