@@ -16,6 +16,9 @@ namespace DesktopCardService
         /// <summary>Model names of the supported tokens, separated by ';'.</summary>
         public static string CardModels = GetString("CardModels");
 
+        /// <summary>The PKCS#11 library that talks to the cards.</summary>
+        public static string Pkcs11Library = GetString("Pkcs11Library");
+
         static string GetString(string name)
         {
             return ConfigurationManager.AppSettings[name] ?? "";

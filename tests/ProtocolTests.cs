@@ -67,7 +67,7 @@ namespace DesktopCardService.Tests
         }
 
         [Fact]
-        public void PostGoesThroughTheProxy()
+        public async Task PostGoesThroughTheProxy()
         {
             // loopback targets bypass any proxy, so the result goes to a name that never
             // resolves; the fake proxy reads the CONNECT and hangs up, so the post fails
@@ -82,12 +82,12 @@ namespace DesktopCardService.Tests
                 Assert.True(Process(viaProxy, Request("t-proxy", "hello").Replace("localhost:" + StubServer.Port, "koala.test"), out string response, out _));
                 Task<bool> sent = Task.Run(() => viaProxy.SendResponse(response));
                 Task<TcpClient> accepted = proxy.AcceptTcpClientAsync();
-                Assert.True(accepted.Wait(30000), "nothing came to the proxy");
-                using (TcpClient client = accepted.Result)
+                Assert.Same(accepted, await Task.WhenAny(accepted, Task.Delay(30000)));
+                using (TcpClient client = await accepted)
                 {
                     Assert.StartsWith("CONNECT koala.test:443", new StreamReader(client.GetStream()).ReadLine());
                 }
-                Assert.False(sent.Result);
+                Assert.False(await sent);
 
                 // an address that can't be parsed is logged, and the post goes direct
                 Config.ProxyAddr = "http://[bad";
