@@ -10,6 +10,7 @@ using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Asn1.X9;
 using Org.BouncyCastle.Math;
+using Org.BouncyCastle.X509;
 
 namespace DesktopCardService
 {
@@ -26,9 +27,12 @@ namespace DesktopCardService
         const int ERROR_PIN_LOCKED = 4;
         const int ERROR_CARD_NOT_INITIALIZED = 6;
         const int ERROR_INTERNAL = 7;
+        const int ERROR_KEY_NOT_FOUND = 9;
+        const int ERROR_CERTIFICATE_EXIST = 10;
         const int ERROR_DEVICE = 11;
         const int ERROR_USER_CANCELLED = 12;
         const int ERROR_KEY_NOT_SUPPORTED = 14;
+        const int ERROR_CERTIFICATE_DATA = 15;
         const int ERROR_DEVICE_MEMORY = 16;
 
         const int KEY_TYPE_RSA = 1;
@@ -71,43 +75,124 @@ namespace DesktopCardService
                 return ERROR_KEY_NOT_SUPPORTED;
             }
 
+            byte[] request = null;
+            ITokenInfo card = null;
+            int status = OnCard(0, null, (slot, token) =>
+            {
+                using (ISession session = slot.OpenSession(SessionType.ReadWrite))
+                {
+                    int loggedIn = Login(slot, session, (flags, showMB) =>
+                    {
+                        using (var form = new GenerateForm(slot.GetSlotInfo().SlotDescription, GetCardTypeByModel(token.Model), token.SerialNumber, (int)token.MinPinLen, (int)token.MaxPinLen, flags, keyType, keyLength, showMB))
+                        {
+                            return form.ShowDialog() == DialogResult.OK ? form.pin : null;
+                        }
+                    });
+                    if (loggedIn != ERROR_OK)
+                    {
+                        return loggedIn;
+                    }
+
+                    MainForm.mLog.Log(false, "generating key pair... ", false);
+                    int startTime = Environment.TickCount;
+                    SubjectPublicKeyInfo publicKey = GenerateOnCard(session, curve, keyLength, out IObjectHandle privateKey);
+                    MainForm.mLog.Log(false, "ok", startTime, true);
+
+                    var info = new CertificationRequestInfo(new X509Name("CN=" + token.SerialNumber), publicKey, new DerSet());
+                    request = new CertificationRequest(info, SignatureAlgorithm(curve), new DerBitString(SignOnCard(session, privateKey, curve, info.GetDerEncoded()))).GetDerEncoded();
+                    card = token;
+                    return ERROR_OK;
+                }
+            });
+            if (status == ERROR_OK)
+            {
+                cardModel = card.Model;
+                cardId = card.SerialNumber;
+                csr = request;
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Stores the certificate (DER) on the card of cardType whose serial number is cardId,
+        /// beside the private key of its public key, after showing it and asking for the PIN.
+        /// </summary>
+        public int StoreCertificate(int cardType, string cardId, byte[] certificate)
+        {
+            return OnCard(cardType, cardId, (slot, token) =>
+            {
+                X509Certificate cert;
+                try
+                {
+                    cert = new X509CertificateParser().ReadCertificate(certificate);
+                }
+                catch (Exception)
+                {
+                    cert = null;
+                }
+                if (cert == null)
+                {
+                    return ERROR_CERTIFICATE_DATA;
+                }
+
+                using (ISession session = slot.OpenSession(SessionType.ReadWrite))
+                {
+                    string validity = cert.NotBefore.ToLocalTime().ToString("yyyy-MM-dd") + " - " + cert.NotAfter.ToLocalTime().ToString("yyyy-MM-dd");
+                    int loggedIn = Login(slot, session, (flags, showMB) =>
+                    {
+                        using (var form = new StoreCertForm(slot.GetSlotInfo().SlotDescription, cardType, token.SerialNumber, (int)token.MinPinLen, (int)token.MaxPinLen, flags,
+                                                            cert.SerialNumber.ToString(16).ToUpperInvariant(), cert.SubjectDN.ToString(), cert.IssuerDN.ToString(), validity, showMB))
+                        {
+                            return form.ShowDialog() == DialogResult.OK ? form.pin : null;
+                        }
+                    });
+                    if (loggedIn != ERROR_OK)
+                    {
+                        return loggedIn;
+                    }
+
+                    var attributes = factories.ObjectAttributeFactory;
+                    byte[] id = KeyId(cert.CertificateStructure.SubjectPublicKeyInfo);
+                    if (session.FindAllObjects(new List<IObjectAttribute> { attributes.Create(CKA.CKA_CLASS, CKO.CKO_PRIVATE_KEY), attributes.Create(CKA.CKA_ID, id) }).Count == 0)
+                    {
+                        return ERROR_KEY_NOT_FOUND;
+                    }
+                    if (session.FindAllObjects(new List<IObjectAttribute> { attributes.Create(CKA.CKA_CLASS, CKO.CKO_CERTIFICATE), attributes.Create(CKA.CKA_ID, id) }).Count > 0)
+                    {
+                        return ERROR_CERTIFICATE_EXIST;
+                    }
+                    session.CreateObject(new List<IObjectAttribute>
+                    {
+                        attributes.Create(CKA.CKA_CLASS, CKO.CKO_CERTIFICATE),
+                        attributes.Create(CKA.CKA_CERTIFICATE_TYPE, CKC.CKC_X_509),
+                        attributes.Create(CKA.CKA_TOKEN, true),
+                        attributes.Create(CKA.CKA_VALUE, certificate),
+                        attributes.Create(CKA.CKA_SUBJECT, cert.SubjectDN.GetDerEncoded()),
+                        attributes.Create(CKA.CKA_ISSUER, cert.IssuerDN.GetDerEncoded()),
+                        attributes.Create(CKA.CKA_SERIAL_NUMBER, new DerInteger(cert.SerialNumber).GetDerEncoded()),
+                        attributes.Create(CKA.CKA_ID, id),
+                    });
+                    return ERROR_OK;
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs work on the first initialised card of a supported model (of cardType and with
+        /// serial number cardId, where given); PKCS#11 failures become the protocol's codes.
+        /// </summary>
+        int OnCard(int cardType, string cardId, Func<ISlot, ITokenInfo, int> work)
+        {
             try
             {
                 using (IPkcs11Library library = LoadLibrary())
                 {
-                    ISlot slot = FindCard(library, 0, null, out ITokenInfo token, out bool uninitialised);
+                    ISlot slot = FindCard(library, cardType, cardId, out ITokenInfo token, out bool uninitialised);
                     if (slot == null)
                     {
                         return uninitialised ? ERROR_CARD_NOT_INITIALIZED : ERROR_CARD_NOT_FOUND;
                     }
-                    string reader = slot.GetSlotInfo().SlotDescription;
-                    int cardType = GetCardTypeByModel(token.Model);
-
-                    using (ISession session = slot.OpenSession(SessionType.ReadWrite))
-                    {
-                        int status = Login(slot, session, (flags, showMB) =>
-                        {
-                            using (var form = new GenerateForm(reader, cardType, token.SerialNumber, (int)token.MinPinLen, (int)token.MaxPinLen, flags, keyType, keyLength, showMB))
-                            {
-                                return form.ShowDialog() == DialogResult.OK ? form.pin : null;
-                            }
-                        });
-                        if (status != ERROR_OK)
-                        {
-                            return status;
-                        }
-
-                        MainForm.mLog.Log(false, "generating key pair... ", false);
-                        int startTime = Environment.TickCount;
-                        SubjectPublicKeyInfo publicKey = GenerateOnCard(session, curve, keyLength, out IObjectHandle privateKey);
-                        MainForm.mLog.Log(false, "ok", startTime, true);
-
-                        var request = new CertificationRequestInfo(new X509Name("CN=" + token.SerialNumber), publicKey, new DerSet());
-                        csr = new CertificationRequest(request, SignatureAlgorithm(curve), new DerBitString(SignOnCard(session, privateKey, curve, request.GetDerEncoded()))).GetDerEncoded();
-                    }
-                    cardModel = token.Model;
-                    cardId = token.SerialNumber;
-                    return ERROR_OK;
+                    return work(slot, token);
                 }
             }
             catch (Pkcs11Exception ex)
@@ -120,11 +205,6 @@ namespace DesktopCardService
                 MainForm.mLog.Log(true, ex.Message, true);
                 return ERROR_INTERNAL;
             }
-        }
-
-        public int StoreCertificate(int cardType, string cardId, byte[] certificate)
-        {
-            return ERROR_INTERNAL;
         }
 
         IPkcs11Library LoadLibrary()
@@ -233,7 +313,7 @@ namespace DesktopCardService
         {
             using (var sha1 = SHA1.Create())
             {
-                return sha1.ComputeHash(publicKey.PublicKeyData.GetBytes());
+                return sha1.ComputeHash(publicKey.PublicKey.GetBytes());
             }
         }
 

@@ -86,5 +86,16 @@ namespace DesktopCardService.Tests
                 return library.GetSlotList(SlotsType.WithTokenPresent).Select(s => s.GetTokenInfo()).First(t => t.TokenFlags.TokenInitialized);
             }
         }
+
+        /// <summary>How many certificates with that CKA_ID the token holds.</summary>
+        public static int Certificates(byte[] id)
+        {
+            using (IPkcs11Library library = factories.Pkcs11LibraryFactory.LoadPkcs11Library(factories, Config.Pkcs11Library, AppType.MultiThreaded))
+            using (ISession session = library.GetSlotList(SlotsType.WithTokenPresent).First(s => s.GetTokenInfo().TokenFlags.TokenInitialized).OpenSession(SessionType.ReadOnly))
+            {
+                var attributes = factories.ObjectAttributeFactory;
+                return session.FindAllObjects(new List<IObjectAttribute> { attributes.Create(CKA.CKA_CLASS, CKO.CKO_CERTIFICATE), attributes.Create(CKA.CKA_ID, id) }).Count;
+            }
+        }
     }
 }
