@@ -49,7 +49,7 @@ namespace DesktopCardService
         /// <summary>The 1-based position of the model in the CardModels setting, 0 when absent.</summary>
         public static int GetCardTypeByModel(string model)
         {
-            return Array.IndexOf(Config.CardModels.Split(';'), model) + 1;
+            return Array.IndexOf(Config.CardModels.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries), model) + 1;
         }
 
         /// <summary>

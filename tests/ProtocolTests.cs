@@ -43,6 +43,19 @@ namespace DesktopCardService.Tests
         }
 
         [Fact]
+        public void CancelEndsTheThreadWhenNoCloseComes()
+        {
+            // the stub refuses posts off /result/, so no close comes
+            var cancel = new CancellationTokenSource();
+            var worker = new ThreadClass(new NqcertmgrProtocolParam("t-cancel", Request("t-cancel", "hello").Replace("/result/", "/other/"), cancel), cancel, null);
+            worker.Start();
+
+            Assert.False(worker.Join(2000));
+            cancel.Cancel();
+            Assert.True(worker.Join(5000));
+        }
+
+        [Fact]
         public void UnknownCommandAnswersInvalidCommand()
         {
             ServerInterface protocol = new NqcertmgrProtocolParam("t", "", new CancellationTokenSource());
