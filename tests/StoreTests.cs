@@ -27,17 +27,6 @@ namespace DesktopCardService.Tests
             }
         }
 
-        /// <summary>Posts a result carrying the CSR to the stub, which issues a certificate for it.</summary>
-        static void PostCsr(string taskId, ServerInterface protocol, string result)
-        {
-            if (protocol == null)
-            {
-                protocol = new NqcertmgrProtocolParam(taskId, "", new CancellationTokenSource());
-                Assert.True(ProtocolTests.Process(protocol, ProtocolTests.Request(taskId, "hello"), out _, out _));
-            }
-            Assert.True(protocol.SendResponse(result));
-        }
-
         [Fact]
         public void CertificateIsStoredBesideItsKeyOnce()
         {
@@ -47,7 +36,7 @@ namespace DesktopCardService.Tests
             {
                 Assert.True(ProtocolTests.Process(generate, ProtocolTests.Request("t-issued", "generate_key_pair", @",""key_alg"":""EC_P256"""), out generated, out _));
             }
-            PostCsr("t-issued", generate, generated);
+            Assert.True(generate.SendResponse(generated)); // the stub issues a certificate for the CSR
             JToken result = JObject.Parse(generated)["result"];
             string parameters = Card((string)result["smartcard_id"], (string)result["smartcard_model"], StubServer.Url + "/certificate/t-issued");
 
@@ -65,7 +54,9 @@ namespace DesktopCardService.Tests
             generator.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(new SecureRandom(), 256));
             var pair = generator.GenerateKeyPair();
             var csr = new Pkcs10CertificationRequest(new Asn1SignatureFactory("SHA256WITHECDSA", pair.Private), new Org.BouncyCastle.Asn1.X509.X509Name("CN=elsewhere"), pair.Public, null);
-            PostCsr("t-foreign", null, @"{""result"":{""csr"":""" + Convert.ToBase64String(csr.GetEncoded()) + @"""}}");
+            ServerInterface post = new NqcertmgrProtocolParam("t-foreign", "", new CancellationTokenSource());
+            Assert.True(ProtocolTests.Process(post, ProtocolTests.Request("t-foreign", "hello"), out _, out _));
+            Assert.True(post.SendResponse(@"{""result"":{""csr"":""" + Convert.ToBase64String(csr.GetEncoded()) + @"""}}"));
 
             Assert.Equal("key_not_found", Store(Card(Token.Info().SerialNumber, "SoftHSM v2", StubServer.Url + "/certificate/t-foreign"), new CardDialogs(CardDialogs.Pin)));
         }
