@@ -20,7 +20,7 @@ namespace DesktopCardService
         bool requestAvailable = false;
         string lastCommandEndPoint = null;
         NqcertmgrImplementation imp;
-        readonly HttpClient cawi;
+        readonly HttpClient httpClient;
 
         const int HTTP_TIMEOUT = 30000; // msec
         const string HTTP_METHOD_GET = "GET";
@@ -120,14 +120,14 @@ namespace DesktopCardService
             {
                 HttpClientHandler clientHandler = new HttpClientHandler();
                 clientHandler.Proxy = webProxy;
-                cawi = new HttpClient(clientHandler, true);
+                httpClient = new HttpClient(clientHandler, true);
             }
             else
             {
-                cawi = new HttpClient();
+                httpClient = new HttpClient();
             }
 
-            cawi.Timeout = TimeSpan.FromMilliseconds(HTTP_TIMEOUT);
+            httpClient.Timeout = TimeSpan.FromMilliseconds(HTTP_TIMEOUT);
         }
 
         string ServerInterface.GetInterfaceProtocolName()
@@ -172,7 +172,7 @@ namespace DesktopCardService
                     }
 
                     //send request
-                    using (HttpResponseMessage result = cawi.SendAsync(request, HttpCompletionOption.ResponseContentRead).GetAwaiter().GetResult())
+                    using (HttpResponseMessage result = httpClient.SendAsync(request, HttpCompletionOption.ResponseContentRead).GetAwaiter().GetResult())
                     {
                         response = result.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                         if (result.StatusCode != System.Net.HttpStatusCode.OK)
@@ -224,9 +224,9 @@ namespace DesktopCardService
 
         bool ServerInterface.Disconnect()
         {
-            if (cawi != null)
+            if (httpClient != null)
             {
-                cawi.Dispose();
+                httpClient.Dispose();
             }
             connected = false;
             return true;
