@@ -262,11 +262,11 @@ namespace DesktopCardService
             }
 
             MainForm.mLog.Log(false, "posting... ", false);
-            int downloadStartTime = Environment.TickCount;
+            int postStartTime = Environment.TickCount;
             string response = null;
             if (restCommand(lastCommandEndPoint, HTTP_METHOD_POST, respString, ref response))
             {
-                MainForm.mLog.Log(false, STATUS_OK, downloadStartTime, true);
+                MainForm.mLog.Log(false, STATUS_OK, postStartTime, true);
                 MainForm.mLog.Log(false, "response:" + response, true);
                 bool closeCommand;
                 if (JSONlib.getJsonBoolValue(response, "close", out closeCommand))
@@ -281,7 +281,7 @@ namespace DesktopCardService
             }
             else
             {
-                MainForm.mLog.Log(false, "failed. reason: " + exceptionText, downloadStartTime, true);
+                MainForm.mLog.Log(false, "failed. reason: " + exceptionText, postStartTime, true);
                 return false;
             }
         }
