@@ -74,37 +74,37 @@ namespace DesktopCardService
         {
             Icon = Properties.Resources.ccs;
             pbLogo.Image = Properties.Resources.ccs_logo2;
-            Text = Lang.GetText(0);
+            Text = Lang.GetText(GT.fName);
             lTitle.Text = Lang.GetText(200);
-            gbCardsData.Text = Lang.GetText(201);
-            llReaderName.Text = Lang.GetText(202);
+            gbCardsData.Text = Lang.GetText(GT.nCardsData);
+            llReaderName.Text = Lang.GetText(GT.nReaderName);
             lReaderName.Text = rName;
-            llCardSN.Text = Lang.GetText(203);
+            llCardSN.Text = Lang.GetText(GT.nCardSN);
             lCardSN.Text = cNr;
             gbKeyData.Text = Lang.GetText(204);
             llKeyAlg.Text = Lang.GetText(205);
             lKeyAlg.Text = getAlgText(kAlg);
             llKeyParam.Text = Lang.GetText(206);
             lKeyParam.Text = getAlgParam(kAlg, kLen);
-            lPINWarning.Text = Lang.GetText(207);
+            lPINWarning.Text = Lang.GetText(GT.nPIN2Warn);
             // The same bit, 0x20000, also adds a second paragraph to the message box below.
             if ((cFlags & 131072u) > 0)
             {
                 lPINWarning.Show();
             }
-            lPIN.Text = Lang.GetText(208);
+            lPIN.Text = Lang.GetText(GT.nPIN);
             lPINlen.Text = Lang.GetPINLen(pMin, pMax);
-            lCardWarning.Text = Lang.GetText(209);
-            bOk.Text = Lang.GetText(8);
-            bCancel.Text = Lang.GetText(9);
+            lCardWarning.Text = Lang.GetText(GT.nCardWarning);
+            bOk.Text = Lang.GetText(GT.nOk);
+            bCancel.Text = Lang.GetText(GT.nCancel);
             if (showBadPinMB)
             {
-                string message = Lang.GetText(210);
+                string message = Lang.GetText(GT.nWarnBadPIN);
                 if ((cFlags & 131072u) > 0)
                 {
-                    message = message + "\n\n" + Lang.GetText(211);
+                    message = message + "\n\n" + Lang.GetText(GT.nWarnBadPIN2);
                 }
-                MessageBox.Show(message, Lang.GetText(0), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(message, Lang.GetText(GT.fName), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             // This runs after the modal warning closes, so typing goes into the PIN box.
             tPin.Focus();
@@ -122,7 +122,7 @@ namespace DesktopCardService
             // entry passes only when pMin is 0.
             if (tPin.Text.Length < pMin || tPin.Text.Length > pMax)
             {
-                MessageBox.Show(Lang.GetText(220), Lang.GetText(0), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(Lang.GetText(GT.nWarnPIN), Lang.GetText(GT.fName), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 tPin.Focus();
                 return;
             }
