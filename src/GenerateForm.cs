@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Net.Pkcs11Interop.Common;
 
 namespace DesktopCardService
 {
@@ -87,8 +88,8 @@ namespace DesktopCardService
             llKeyParam.Text = Lang.GetText(206);
             lKeyParam.Text = getAlgParam(kAlg, kLen);
             lPINWarning.Text = Lang.GetText(GT.nPIN2Warn);
-            // The same bit, 0x20000, also adds a second paragraph to the message box below.
-            if ((cFlags & 131072u) > 0)
+            // The same flag also adds a second paragraph to the message box below.
+            if ((cFlags & CKF.CKF_USER_PIN_FINAL_TRY) > 0)
             {
                 lPINWarning.Show();
             }
@@ -100,7 +101,7 @@ namespace DesktopCardService
             if (showBadPinMB)
             {
                 string message = Lang.GetText(GT.nWarnBadPIN);
-                if ((cFlags & 131072u) > 0)
+                if ((cFlags & CKF.CKF_USER_PIN_FINAL_TRY) > 0)
                 {
                     message = message + "\n\n" + Lang.GetText(GT.nWarnBadPIN2);
                 }

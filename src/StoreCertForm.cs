@@ -1,4 +1,5 @@
 using System;
+using Net.Pkcs11Interop.Common;
 
 namespace DesktopCardService
 {
@@ -83,7 +84,7 @@ namespace DesktopCardService
             lCertSN.Text = csn;
 
             lPINWarning.Text = Lang.GetText(GT.nPIN2Warn);
-            if ((cFlags & 131072u) != 0u) 
+            if ((cFlags & CKF.CKF_USER_PIN_FINAL_TRY) != 0u) 
                 lPINWarning.Show();
             lPIN.Text = Lang.GetText(GT.nPIN);
             lPINlen.Text = Lang.GetPINLen(pMin, pMax);
@@ -96,7 +97,7 @@ namespace DesktopCardService
             if (showBadPinMB)
             {
                 String m = Lang.GetText(GT.nWarnBadPIN);
-                if ((cFlags & 131072u) != 0u)
+                if ((cFlags & CKF.CKF_USER_PIN_FINAL_TRY) != 0u)
                     m = m + "\n\n" + Lang.GetText(GT.nWarnBadPIN2);
                 System.Windows.Forms.MessageBox.Show(m, Lang.GetText(GT.fName), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
             }
