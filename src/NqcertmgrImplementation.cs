@@ -21,22 +21,23 @@ namespace DesktopCardService
     /// </summary>
     internal class NqcertmgrImplementation
     {
-        const int ERROR_OK = 0;
-        const int ERROR_PKCS = 1;
-        const int ERROR_CARD_NOT_FOUND = 2;
-        const int ERROR_PIN_LOCKED = 4;
-        const int ERROR_CARD_NOT_INITIALIZED = 6;
-        const int ERROR_INTERNAL = 7;
-        const int ERROR_KEY_NOT_FOUND = 9;
-        const int ERROR_CERTIFICATE_EXIST = 10;
-        const int ERROR_DEVICE = 11;
-        const int ERROR_USER_CANCELLED = 12;
-        const int ERROR_KEY_NOT_SUPPORTED = 14;
-        const int ERROR_CERTIFICATE_DATA = 15;
-        const int ERROR_DEVICE_MEMORY = 16;
+        internal const int ERROR_OK = 0;
+        internal const int ERROR_PKCS = 1;
+        internal const int ERROR_CARD_NOT_FOUND = 2;
+        internal const int ERROR_PIN_LOCKED = 4;
+        internal const int ERROR_AUTH_FAILED = 5;
+        internal const int ERROR_CARD_NOT_INITIALIZED = 6;
+        internal const int ERROR_INTERNAL = 7;
+        internal const int ERROR_KEY_NOT_FOUND = 9;
+        internal const int ERROR_CERTIFICATE_EXIST = 10;
+        internal const int ERROR_DEVICE = 11;
+        internal const int ERROR_USER_CANCELLED = 12;
+        internal const int ERROR_KEY_NOT_SUPPORTED = 14;
+        internal const int ERROR_CERTIFICATE_DATA = 15;
+        internal const int ERROR_DEVICE_MEMORY = 16;
 
-        const int KEY_TYPE_RSA = 1;
-        const int KEY_TYPE_EC = 2;
+        internal const int KEY_TYPE_RSA = 1;
+        internal const int KEY_TYPE_EC = 2;
 
         static readonly NqcertmgrImplementation instance = new NqcertmgrImplementation();
         readonly Pkcs11InteropFactories factories = new Pkcs11InteropFactories();

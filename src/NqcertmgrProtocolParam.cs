@@ -295,20 +295,20 @@ namespace DesktopCardService
         {
             switch (sError)
             {
-                case 0: return STATUS_OK;
-                case 1: return STATUS_PKCS_ERROR;
-                case 2: return STATUS_CARD_NOT_FOUND;
-                case 4: return STATUS_PIN_LOCKED;
-                case 6: return STATUS_CARD_NOT_INITIALIZED;
-                case 7: return STATUS_INTERNAL_ERROR;
-                case 5: return STATUS_AUTH_FAILED;
-                case 10: return STATUS_CERTIFICATE_EXIST;
-                case 11: return STATUS_DEVICE_FAILED;
-                case 9: return STATUS_KEY_NOT_FOUND;
-                case 12: return STATUS_USER_CANCELLED;
-                case 14: return STATUS_KEY_NOT_SUPPORTED;
-                case 15: return STATUS_CERTIFICATE_DATA;
-                case 16: return STATUS_DEVICE_MEMORY;
+                case NqcertmgrImplementation.ERROR_OK: return STATUS_OK;
+                case NqcertmgrImplementation.ERROR_PKCS: return STATUS_PKCS_ERROR;
+                case NqcertmgrImplementation.ERROR_CARD_NOT_FOUND: return STATUS_CARD_NOT_FOUND;
+                case NqcertmgrImplementation.ERROR_PIN_LOCKED: return STATUS_PIN_LOCKED;
+                case NqcertmgrImplementation.ERROR_CARD_NOT_INITIALIZED: return STATUS_CARD_NOT_INITIALIZED;
+                case NqcertmgrImplementation.ERROR_INTERNAL: return STATUS_INTERNAL_ERROR;
+                case NqcertmgrImplementation.ERROR_AUTH_FAILED: return STATUS_AUTH_FAILED;
+                case NqcertmgrImplementation.ERROR_CERTIFICATE_EXIST: return STATUS_CERTIFICATE_EXIST;
+                case NqcertmgrImplementation.ERROR_DEVICE: return STATUS_DEVICE_FAILED;
+                case NqcertmgrImplementation.ERROR_KEY_NOT_FOUND: return STATUS_KEY_NOT_FOUND;
+                case NqcertmgrImplementation.ERROR_USER_CANCELLED: return STATUS_USER_CANCELLED;
+                case NqcertmgrImplementation.ERROR_KEY_NOT_SUPPORTED: return STATUS_KEY_NOT_SUPPORTED;
+                case NqcertmgrImplementation.ERROR_CERTIFICATE_DATA: return STATUS_CERTIFICATE_DATA;
+                case NqcertmgrImplementation.ERROR_DEVICE_MEMORY: return STATUS_DEVICE_MEMORY;
                 default: return STATUS_INTERNAL_ERROR;
             }
         }
