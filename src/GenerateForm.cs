@@ -53,8 +53,8 @@ namespace DesktopCardService
         {
             switch (alg)
             {
-                case 1: return "RSA";
-                case 2: return "ECC";
+                case NqcertmgrImplementation.KEY_TYPE_RSA: return "RSA";
+                case NqcertmgrImplementation.KEY_TYPE_EC: return "ECC";
                 default: return "";
             }
         }
@@ -63,10 +63,10 @@ namespace DesktopCardService
         {
             switch (alg)
             {
-                case 1: return len.ToString();
+                case NqcertmgrImplementation.KEY_TYPE_RSA: return len.ToString();
                 // Algorithm 2 with length 256 gives "P256". Unknown algorithms leave the label
                 // empty.
-                case 2: return "P" + len.ToString();
+                case NqcertmgrImplementation.KEY_TYPE_EC: return "P" + len.ToString();
                 default: return "";
             }
         }

@@ -397,12 +397,12 @@ namespace DesktopCardService
                     keyAlg = keyAlg.ToUpper();
                     switch (keyAlg)
                     {
-                        case KEY_ALG_RSA2048: keyType = 1; keyLength = 2048; break;
-                        case KEY_ALG_RSA3072: keyType = 1; keyLength = 3072; break;
-                        case KEY_ALG_RSA4096: keyType = 1; keyLength = 4096; break;
-                        case KEY_ALG_EC_P256: keyType = 2; keyLength = 256; break;
-                        case KEY_ALG_EC_P384: keyType = 2; keyLength = 384; break;
-                        case KEY_ALG_EC_P521: keyType = 2; keyLength = 521; break;
+                        case KEY_ALG_RSA2048: keyType = NqcertmgrImplementation.KEY_TYPE_RSA; keyLength = 2048; break;
+                        case KEY_ALG_RSA3072: keyType = NqcertmgrImplementation.KEY_TYPE_RSA; keyLength = 3072; break;
+                        case KEY_ALG_RSA4096: keyType = NqcertmgrImplementation.KEY_TYPE_RSA; keyLength = 4096; break;
+                        case KEY_ALG_EC_P256: keyType = NqcertmgrImplementation.KEY_TYPE_EC; keyLength = 256; break;
+                        case KEY_ALG_EC_P384: keyType = NqcertmgrImplementation.KEY_TYPE_EC; keyLength = 384; break;
+                        case KEY_ALG_EC_P521: keyType = NqcertmgrImplementation.KEY_TYPE_EC; keyLength = 521; break;
                         default:
                             response = response + @"""status"":""" + STATUS_PARAMETER_INVALID + @""",";
                             response = response + @"""comment"":""" + "parameter '" + KEY_ALG + "'" + " has invalid value" + "\"}";
